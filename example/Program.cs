@@ -76,9 +76,13 @@ public static class Program
         }
         GameManager game = GameManager.instance;
         Console.WriteLine("shown: " + string.Join(" ", Parts(typeof(GameObject)).Where(part => ((GameObject)part.GetValue(game)).activeSelf).Select(part => part.Name)));
-        foreach (FieldInfo part in Parts(typeof(Text)).Where(part => ((Text)part.GetValue(game)).enabled && ((Text)part.GetValue(game)).text != ""))
+        foreach (FieldInfo part in Parts(typeof(Text)))
         {
-            Console.WriteLine("  " + part.Name + ": " + ((Text)part.GetValue(game)).text);
+            Text shown = (Text)part.GetValue(game);
+            if (shown.enabled && shown.text != "")
+            {
+                Console.WriteLine("  " + part.Name + ": " + shown.text);
+            }
         }
         AudioSource music = GameObject.FindGameObjectWithTag("Sound").GetComponent<AudioSource>();
         GameObject car = GameObject.FindGameObjectWithTag("Player");

@@ -56,7 +56,7 @@ public class JobTests
         Assert.Equal(game.GetComponent<LevelManager>().hitsInLevel[2], game.maxNumbersOfHitsAllowed);
         Assert.Equal("Car1", GameObject.FindGameObjectWithTag("Player").name);
         Assert.Equal(1, Time.timeScale);
-        Assert.Equal(1, Printed("AdsManager: RequestInterstitial") * Printed("AdsManager: RequestBanner") * Printed("AdsManager: ShowBanner"));
+        Assert.Equal(new[] { 1, 1, 1 }, new[] { Printed("AdsManager: RequestInterstitial"), Printed("AdsManager: RequestBanner"), Printed("AdsManager: ShowBanner") });
         Assert.Contains("shown: inGamePanel stopSoundBTN\n", Screen());
     }
 
