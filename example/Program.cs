@@ -36,7 +36,7 @@ public static class Program
     {
         string[] words = command.Split(' ');
         float seconds;
-        MethodInfo click = typeof(GameManager).GetMethod(command, BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+        MethodInfo click;
         if (words.Length == 2 && words[0] == "frame" && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
         {
             Time.unscaledDeltaTime = seconds;
@@ -56,7 +56,7 @@ public static class Program
         {
             GameObject.FindGameObjectWithTag("Player").SendMessage("OnCollisionEnter");
         }
-        else if (click != null)
+        else if ((click = typeof(GameManager).GetMethod(command, BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null)) != null)
         {
             click.Invoke(GameManager.instance, null);
         }
