@@ -10,6 +10,8 @@ using UnityEngine.SceneManagement;
 
 public static class Program
 {
+    static bool escapeHeld;
+
     public static void Main(string[] args)
     {
         Begin(args[0], int.Parse(args[1]), int.Parse(args[2]));
@@ -27,6 +29,7 @@ public static class Program
     {
         PlayerPrefs.SetInt("levelSelect", level);
         PlayerPrefs.SetInt("CarId", car);
+        escapeHeld = false;
         SceneManager.sceneLoader = Build;
         SceneManager.LoadScene(scene);
     }
@@ -34,6 +37,7 @@ public static class Program
     /// <summary>A frame, a key, a collision, or a click on the button of a GameManager method.</summary>
     public static void Run(string command)
     {
+        escapeHeld = escapeHeld && command == "escape";
         string[] words = command.Split(' ');
         float seconds;
         MethodInfo click;
@@ -44,9 +48,14 @@ public static class Program
         }
         else if (command == "escape")
         {
-            Input.keysHeld.Add(KeyCode.Escape);
+            // Escape stays held while escape follows escape, so only the first of them presses it.
+            if (!escapeHeld)
+            {
+                Input.keysDown.Add(KeyCode.Escape);
+            }
+            escapeHeld = true;
             Send("Update");
-            Input.keysHeld.Clear();
+            Input.keysDown.Clear();
         }
         else if (command == "pot")
         {

@@ -115,9 +115,9 @@ public class GameManager : MonoBehaviour {
         //Game Controls//
         timePass -= Time.deltaTime;
         timeTaken += Time.deltaTime;
-        // For timePass 75.4 this gives minutes 1 and seconds 15.4, shown as "00 :1 : 15".
-        minutes = Mathf.Floor(timePass/60);
-        seconds = timePass % 60;
+        // For timePass 75.4 this gives minutes 1 and seconds 15, and 119.6 shows "00 :2 : 0".
+        minutes = Mathf.Floor(Mathf.Round(timePass)/60);
+        seconds = Mathf.Round(timePass) % 60;
         timeText.text = "00 :" + Mathf.RoundToInt(minutes) + " : " + Mathf.RoundToInt(seconds);
 
        
@@ -126,9 +126,9 @@ public class GameManager : MonoBehaviour {
         {
             Scene currentScene = SceneManager.GetActiveScene();
             // && binds tighter than ||, so running out of time fails the mission in every scene,
-            // while the hit limit only counts in scene "02". hits is the count read by
+            // while a hit limit above 0 only counts in scene "02". hits is the count read by
             // DisplayHitCountes in the previous frame.
-            if (timePass<=0 || hits >= maxNumbersOfHitsAllowed && currentScene.name=="02" )
+            if (timePass<=0 || maxNumbersOfHitsAllowed > 0 && hits >= maxNumbersOfHitsAllowed && currentScene.name=="02" )
             {
                 if (isMissionComplete == false)
                 {
@@ -150,8 +150,8 @@ public class GameManager : MonoBehaviour {
         }
 
         // While paused timeScale is 0, so Time.deltaTime is 0 and both timers stand still even
-        // though Update keeps running.
-        if (Input.GetKey(KeyCode.Escape))
+        // though Update keeps running. Once the mission has ended, Escape no longer pauses.
+        if (once == false && Input.GetKeyDown(KeyCode.Escape))
         {
             pause();
         }
@@ -167,8 +167,8 @@ public class GameManager : MonoBehaviour {
         Debug.Log("Mission End");
         if (isMissionComplete)
         {
-            float minutes = Mathf.Floor(timeTaken / 60);
-            float seconds = timeTaken % 60;
+            float minutes = Mathf.Floor(Mathf.Round(timeTaken) / 60);
+            float seconds = Mathf.Round(timeTaken) % 60;
             carPottedComText.text = PotSnookerCar.ToString();
             carRemainingComText.text = (totalSnookerCar - PotSnookerCar).ToString();
             totalHitComText.text = GameObject.FindGameObjectWithTag("Player").GetComponent<RCCCarControllerV2>().GetNoOFHits().ToString();
@@ -184,10 +184,10 @@ public class GameManager : MonoBehaviour {
                 totalCashIncOnce = true;
             }
             // Level index n from 0 to 9 stores n + 1 as the unlocked level. Scene "02" writes
-            // levelunLock and scene "01" writes levelunLockfreeMODE. The stored value is replaced,
-            // not compared with what was there, and an index above 9 writes nothing.
+            // levelunLock and scene "01" writes levelunLockfreeMODE. The stored value is only
+            // replaced by a higher one, and an index above 9 writes nothing.
             int levelNumber = PlayerPrefs.GetInt("levelSelect");
-            if (currentScene.name == "02")
+            if (currentScene.name == "02" && PlayerPrefs.GetInt("levelunLock") <= levelNumber)
             {
                 if (levelNumber == 0)
                 {
@@ -239,7 +239,7 @@ public class GameManager : MonoBehaviour {
                     PlayerPrefs.SetInt("levelunLock", 10);
                 }
             }
-            if (currentScene.name == "01")
+            if (currentScene.name == "01" && PlayerPrefs.GetInt("levelunLockfreeMODE") <= levelNumber)
             {
                 if (levelNumber == 0)
                 {
@@ -295,8 +295,8 @@ public class GameManager : MonoBehaviour {
         {
             inGamePanel.SetActive(false);
             failedPanel.SetActive(true);
-            float minutes = Mathf.Floor(timeTaken / 60);
-            float seconds = timeTaken % 60;
+            float minutes = Mathf.Floor(Mathf.Round(timeTaken) / 60);
+            float seconds = Mathf.Round(timeTaken) % 60;
             carPottedFailtext.text = PotSnookerCar.ToString();
             carRemainingFailtext.text = (totalSnookerCar - PotSnookerCar).ToString();
             totalHitFailtext.text = GameObject.FindGameObjectWithTag("Player").GetComponent<RCCCarControllerV2>().GetNoOFHits().ToString ();
@@ -348,8 +348,8 @@ public class GameManager : MonoBehaviour {
         {
             VungleAdsManager.instance.onPlayAd();
         }
-        float minutes = Mathf.Floor(timeTaken / 60);
-        float seconds = timeTaken % 60;
+        float minutes = Mathf.Floor(Mathf.Round(timeTaken) / 60);
+        float seconds = Mathf.Round(timeTaken) % 60;
         carPottedPauseText.text = PotSnookerCar.ToString();
         remainingCarsPauseText.text = (totalSnookerCar - PotSnookerCar).ToString();
         hitsPauseText.text= GameObject.FindGameObjectWithTag("Player").GetComponent<RCCCarControllerV2>().GetNoOFHits().ToString ();

@@ -156,6 +156,12 @@ namespace UnityEngine
         }
 
         /// <summary>Rounds a half to the even number.</summary>
+        public static float Round(float f)
+        {
+            return MathF.Round(f);
+        }
+
+        /// <summary>Rounds a half to the even number.</summary>
         public static int RoundToInt(float f)
         {
             return (int)MathF.Round(f);
@@ -166,12 +172,12 @@ namespace UnityEngine
 
     public static class Input
     {
-        /// <summary>The keys held in this frame, set by the host.</summary>
-        public static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>();
+        /// <summary>The keys first pressed in this frame, set by the host.</summary>
+        public static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
 
-        public static bool GetKey(KeyCode key)
+        public static bool GetKeyDown(KeyCode key)
         {
-            return keysHeld.Contains(key);
+            return keysDown.Contains(key);
         }
     }
 

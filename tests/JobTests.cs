@@ -93,12 +93,15 @@ public class JobTests
         Assert.Equal(4, PlayerPrefs.GetInt("levelunLock"));
         Assert.Equal(0, PlayerPrefs.GetInt("levelunLockfreeMODE"));
         Assert.Equal(1, Printed("AdsManager: ShowInterstitial"));
+
+        Play("02", 1, "pot", "pot", "pot", "frame 1");
+        Assert.Equal(4, PlayerPrefs.GetInt("levelunLock"));
     }
 
     [Fact]
     public void EscapePausesWithTheStatsAndStopsBothTimersUntilResume()
     {
-        GameManager game = Play("02", 0, "frame 5", "pot", "hit", "escape");
+        GameManager game = Play("02", 0, "frame 5", "pot", "hit", "escape", "escape");
 
         Assert.Equal(0, Time.timeScale);
         Assert.Equal(1, Printed("VungleAdsManager: onPlayAd"));
@@ -113,6 +116,10 @@ public class JobTests
         Program.Run("resume");
         Assert.Equal(1, Time.timeScale);
         Assert.Contains("shown: inGamePanel stopSoundBTN\n", Screen());
+
+        Play("02", 0, "pot", "pot", "pot", "frame 1", "escape");
+        Assert.Equal(1, Time.timeScale);
+        Assert.Contains("shown: completePanel stopSoundBTN\n", Screen());
     }
 
     [Fact]
@@ -199,6 +206,11 @@ public class JobTests
         GameManager limited = Play("02", 9, "hit", "frame 1", "frame 1");
         Assert.True(limited.isMissionFailed);
         Assert.Equal("1", limited.totalHitFailtext.text);
+
+        GameManager unlimited = Play("02", 0);
+        unlimited.maxNumbersOfHitsAllowed = 0;
+        Program.Run("frame 1");
+        Assert.False(unlimited.isMissionFailed);
 
         GameManager free = Play("01", 0, "frame 1");
         Assert.False(free.noOFHitsText.enabled);
