@@ -1,6 +1,6 @@
 // Stand-in for the game engine (UnityEngine, UnityEngine.UI and UnityEngine.SceneManagement), which
 // can't be had here: only the members that the scripts and the start in example/ call. The start
-// plays the engine's part: it builds the scene, sets the frame's length and the keys held, and
+// plays the engine's part: it builds the scene, sets the frame's length and the keys pressed, and
 // delivers Awake, Start, Update and OnCollisionEnter through GameObject.SendMessage.
 using System;
 using System.Collections.Generic;
