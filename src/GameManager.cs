@@ -124,7 +124,6 @@ public class GameManager : MonoBehaviour {
         //After the miss is failed or complete//
         if (once == false)
         {
-            Scene currentScene = SceneManager.GetActiveScene();
             // && binds tighter than ||, so running out of time fails the mission in every scene,
             // while a hit limit above 0 only counts in scene "02". hits is the count read by
             // DisplayHitCountes in the previous frame.

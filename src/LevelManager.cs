@@ -34,9 +34,8 @@ public class LevelManager : MonoBehaviour
     /// </summary>
     public int LevelSelected()
     {
-        int hits = 0;
         gameManager.maxedAllowedHits(GameManager.instance.maxNumbersOfHitsAllowed = hitsInLevel[PlayerPrefs.GetInt("levelSelect")]);
-        return hits;
+        return 0;
     }
 
 }
