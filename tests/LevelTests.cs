@@ -10,11 +10,11 @@ using Xunit;
 /// Each test builds its scene with the start's own builder and drives it with the start's commands.
 /// xunit runs the tests of one class one after another, and each starts from a clean state.
 /// </summary>
-public class JobTests
+public class LevelTests
 {
     readonly StringWriter output = new StringWriter();
 
-    public JobTests()
+    public LevelTests()
     {
         PlayerPrefs.DeleteAll();
         Console.SetOut(output);
